@@ -97,10 +97,7 @@ namespace ClassExample
             }
 
             // reminder on object position
-            EchoToBottomStatus("Bee location" + myBee.Center);
-
-            // This message is echoed after the position, in the same bottom status bar.
-            EchoToBottomStatus("clickCount=" + clickCount);
+            EchoToBottomStatus("Bee location" + myBee.Center + " clickCount=" + clickCount);
         
         }
     }
