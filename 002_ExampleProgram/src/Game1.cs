@@ -28,26 +28,26 @@ namespace ExampleProgram
                 if (this.Sprite.CurrentSpriteSheetFrameX < 0 || this.Sprite.CurrentSpriteSheetFrameX > 1)
                 {
                     this.Sprite.SetTextureSpriteAnimationFrames(0, 0, 1, 0, 5, SpriteSheetAnimationMode.Loop);
-                    // Returning here gives Up priority when several directions are pressed at
-                    // once; Down, Left and Right follow in that order.
-                    return;
                 }
+                // Returning here gives Up priority when several directions are pressed at
+                // once; Down, Left and Right follow in that order.
+                return;
             }
             if (GamePad.Dpad.Down == ButtonState.Pressed)
             {
                 if (this.Sprite.CurrentSpriteSheetFrameX < 3 || this.Sprite.CurrentSpriteSheetFrameX > 4)
                 {
                     this.Sprite.SetTextureSpriteAnimationFrames(3, 0, 4, 0, 5, SpriteSheetAnimationMode.Loop);
-                    return;
                 }
+                return;
             }
             if (GamePad.Dpad.Left == ButtonState.Pressed)
             {
                 if (this.Sprite.CurrentSpriteSheetFrameX < 6 || this.Sprite.CurrentSpriteSheetFrameX > 7)
                 {
                     this.Sprite.SetTextureSpriteAnimationFrames(6, 0, 7, 0, 5, SpriteSheetAnimationMode.Loop);
-                    return;
                 }
+                return;
             }
             if (GamePad.Dpad.Right == ButtonState.Pressed)
             {
