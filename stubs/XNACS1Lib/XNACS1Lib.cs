@@ -57,6 +57,8 @@ public abstract class XNACS1Base : Game
 
     // The keyboard stands in for a pad that is not connected.
     protected virtual KeyboardState ReadKeyboard() => Keyboard.GetState();
+    static readonly (Keys, Buttons)[] keyButtons = { (Keys.A, Buttons.A), (Keys.B, Buttons.B), (Keys.X, Buttons.X), (Keys.Y, Buttons.Y), (Keys.Escape, Buttons.Back),
+        (Keys.Up, Buttons.DPadUp), (Keys.Down, Buttons.DPadDown), (Keys.Left, Buttons.DPadLeft), (Keys.Right, Buttons.DPadRight) };
 
     protected override void Update(GameTime gameTime)
     {
@@ -66,8 +68,7 @@ public abstract class XNACS1Base : Game
             var keys = ReadKeyboard();
             float Axis(Keys plus, Keys minus) => (keys.IsKeyDown(plus) ? 1 : 0) - (keys.IsKeyDown(minus) ? 1 : 0);
             Buttons buttons = 0;
-            foreach (var (key, button) in new[] { (Keys.A, Buttons.A), (Keys.B, Buttons.B), (Keys.X, Buttons.X), (Keys.Y, Buttons.Y), (Keys.Escape, Buttons.Back),
-                (Keys.Up, Buttons.DPadUp), (Keys.Down, Buttons.DPadDown), (Keys.Left, Buttons.DPadLeft), (Keys.Right, Buttons.DPadRight) })
+            foreach (var (key, button) in keyButtons)
                 if (keys.IsKeyDown(key))
                     buttons |= button;
             pad = new GamePadState(Vector2.Zero, new Vector2(Axis(Keys.L, Keys.J), Axis(Keys.I, Keys.K)), 0, 0, buttons);
