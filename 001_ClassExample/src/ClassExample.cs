@@ -21,8 +21,7 @@ namespace ClassExample
             SetAppWindowPixelDimension(false, 800, 600);
 
             // The world starts at the origin and is 800 units wide.
-            World.
-                SetWorldCoordinate(new Vector2(Vector2.Zero.X, Vector2.Zero.Y), 800f);
+            World.SetWorldCoordinate(Vector2.Zero, 800f);
 
             myBee = new XNACS1Circle(new Vector2(300, 400), 50, "Bee");
 
